@@ -154,6 +154,8 @@ public class inappurchase : MonoBehaviour
             playerData[p].player[textureNo].SetActive(true);
             Playerprice.text = playerData[p].prices[textureNo].ToString();
             playerData[p].player[textureNo + 1].SetActive(false);
+            playerData[p].stats[textureNo].SetActive(true);
+            playerData[p].stats[textureNo + 1].SetActive(false);
 
             if (PlayerPrefs.GetInt(playerData[p].player[textureNo].name) == 0)
             {
@@ -214,6 +216,7 @@ public class inappurchase : MonoBehaviour
     public void close()
     {
         // The current skin is still locked here, so buy stays visible and play stays hidden.
+        watchVideoPanel.SetActive(false);
         buyy.SetActive(true);
         playbtn.SetActive(false);
         for (int i = 0; i < otherThings.Length; i++)
@@ -240,7 +243,13 @@ public class inappurchase : MonoBehaviour
 
     public void watchVideo()
     {
-        
+        Advertisement.Show("rewardedVideo", new ShowOptions { resultCallback = result =>
+        {
+            if (result == ShowResult.Finished)
+                ifVideoWatched();
+            else
+                ifVideoNotWatched();
+        } });
     }
 
     private void ifVideoWatched()
