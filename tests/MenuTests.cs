@@ -96,7 +96,6 @@ public class MenuTests : SessionTest
 
 		Assert.EndsWith ("quit\n", Run ("click ExitBtn", "click RateLaterBtn", "click ExitYesBtn"));
 		Assert.True (Engine.QuitCalled);
-		Engine.QuitCalled = false;
 	}
 
 	[Fact]

@@ -14,9 +14,12 @@ public abstract class SessionTest
 {
 	Session game;
 
+	/// <summary>A fresh start: nothing saved, no mode chosen, not quit.</summary>
 	protected SessionTest ()
 	{
 		PlayerPrefs.DeleteAll ();
+		QuestManager.freeModeActive = false;
+		Engine.QuitCalled = false;
 	}
 
 	/// <summary>Runs the commands (loading the menu first, once) and returns what they printed.</summary>
