@@ -98,7 +98,7 @@ public class GamePlay : MonoBehaviour {
 	void OnTriggerStay (Collider other)
     {
 
-		if(CF2Input.GetKey(KeyCode.E))
+		if(CF2Input.GetKey(KeyCode.E) && other.gameObject.tag == "DeathBody")
         {
             eatbarPanel.SetActive(true);
             eating = true;
@@ -152,9 +152,8 @@ public class GamePlay : MonoBehaviour {
 			 pickBtn.SetActive(false);	
 		}
 
-        // P is not checked against the tag, so it destroys whatever collider is in the trigger
-        // after half a second.
-        if (CF2Input.GetKey(KeyCode.P))
+        // P only picks up what the pick button is shown for: a carcass in the carry quest.
+        if (CF2Input.GetKey(KeyCode.P) && pickBtn.activeSelf)
         {
             mainModel.GetComponent<PlayerMecanimAnimationC>().PlayAnim(EatAnimation.name);
             FoodInMouth.SetActive(true);

@@ -156,8 +156,10 @@ public class GameTests : SessionTest
 	public void FoodIsCarriedHomeInTheCarryQuest ()
 	{
 		StartQuest (0, 8, 100);
-		Run ("enter Home", "hold F", "release F", "leave Home");
-		Assert.False (Shown ("FoodAtHome(Clone)"));
+		Run ("enter Home", "hold P", "release P", "wait 0.5", "hold E", "wait 2", "release E", "hold F", "release F", "leave Home");
+		Assert.True (Shown ("Home"));
+		Assert.False (Shown ("FoodInMouth") || Shown ("FoodAtHome(Clone)"));
+		Assert.Equal (0, GamePlay.EatCount);
 		Assert.Equal (0, GamePlay.DropCount);
 
 		Run ("set GamePlay.checkDead Prey9", "enter Prey9");
