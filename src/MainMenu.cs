@@ -227,6 +227,7 @@ public class MainMenu : MonoBehaviour {
     /// </summary>
     public void playDemo()
     {
+        QuestManager.freeModeActive = false;
         PlayerPrefs.SetInt("demo", 1);
         PlayerPrefs.SetInt("Player", 0);
         PlayerPrefs.SetInt("setTexture", 0);

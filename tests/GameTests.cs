@@ -230,7 +230,7 @@ public class GameTests : SessionTest
 	[Fact]
 	public void TheDemoTeachesEachMove ()
 	{
-		Run ("click DemoBtn", "wait 1.6");
+		Run ("click PlayBtn", "click Player1Btn", "click FreeModeBtn", "click HomeBtn", "click DemoBtn", "wait 1.6");
 		Assert.True (Status.immortal && Shown ("DemoMode"));
 		Run ("set QuestManager.enemyDead 1");
 		Assert.Equal ("Eat a Pray By pressing down Eat Button", TextOf ("QuestDiscription"));
