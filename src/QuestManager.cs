@@ -236,13 +236,14 @@ public class QuestManager : MonoBehaviour
 		QuestDiscription.text = "LEVEL UP";
 		score.text = currentScore.ToString ();
 		Screen.lockCursor=false;
-		// After 1.5 seconds the game freezes behind the panel. NextQuest, RetryQuest or GotoHome
-		// sets the time scale back to 1.
+		// After 1.5 seconds the game freezes behind the panel; NextQuest stops this if it comes
+		// first. NextQuest, RetryQuest or GotoHome sets the time scale back to 1.
 		StartCoroutine (waitForAnimation ());
 	}
 	public void NextQuest ()
 	{
 		ConsoliAds.Instance.ShowInterstitial (3);
+		StopAllCoroutines ();
 		// The new index is saved under the current hero's own key, with the score, before the next
 		// quest loads.
 		if (PlayerPrefs.GetInt ("Player") == 0) {

@@ -95,6 +95,12 @@ public class GameTests : SessionTest
 		Assert.Equal (200, Status.health);
 		Assert.Equal (300, Hero.transform.position.x);
 		Assert.Equal (1, Time.timeScale);
+
+		// Next before the game freezes behind the panel: the next quest does not freeze.
+		Run ("set QuestManager.enemyDead 1");
+		Eat ("Prey13");
+		Run ("wait 2.6", "click NextBtn", "wait 1.5");
+		Assert.Equal (1, Time.timeScale);
 	}
 
 	[Fact]
