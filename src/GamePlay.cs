@@ -110,10 +110,8 @@ public class GamePlay : MonoBehaviour {
             {
                 EatCount = EatCount + 1;
                 Destroy(other.gameObject);
-                // A meal gives 20 health, plus 25 more while health is at most 199, capped at 200
-                // only in that branch; at 190 this yields 210 then 200, but at 199.5-style values
-                // above 199 the first +20 is left uncapped.
-                status.health = status.health + 20;
+                // A meal gives 20 health, plus 25 more while health is at most 199, capped at 200.
+                status.health = Mathf.Min(status.health + 20, 200);
 
                 QuestManager.currentScore = QuestManager.currentScore + 50;
                 if (status.health <= 199)

@@ -162,8 +162,9 @@ public class QuestManager : MonoBehaviour
 
 			}
 
-			// These unlock flags are written every frame while the quest index is 9 or more.
-			if (currentPlayer >= 0 && currentQuest >= 9) {
+			// From quest index 9 on, the first hero unlocks the jaguar and the jaguar unlocks the
+			// leopard; the flags are written every frame.
+			if (currentPlayer == 0 && currentQuest >= 9) {
 				PlayerPrefs.SetInt ("activeJaguar", 1);
 			}
 			if (currentPlayer == 1 && currentQuest >= 9) {

@@ -97,7 +97,8 @@ public class inappurchase : MonoBehaviour
         PlayerPrefs.SetInt("setTexture", textureNo);
         int set = PlayerPrefs.GetInt("setTexture");
         // Hides the next arrow (otherThings[1]) on the last skin and the back arrow
-        // (otherThings[0]) on the first skin. Both arrows are shown in between.
+        // (otherThings[0]) on the first skin. Both arrows are shown in between while the video
+        // panel is closed.
         if (textureNo == playerData[p].player.Length - 1)
         {
             otherThings[1].SetActive(false);
@@ -106,7 +107,7 @@ public class inappurchase : MonoBehaviour
         {
             otherThings[0].SetActive(false);
         }
-        else
+        else if (!watchVideoPanel.activeSelf)
         {
             otherThings[0].SetActive(true);
             otherThings[1].SetActive(true);
