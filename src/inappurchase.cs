@@ -95,7 +95,6 @@ public class inappurchase : MonoBehaviour
         scoretxt.text = scorecount.ToString();
 
         PlayerPrefs.SetInt("setTexture", textureNo);
-        int set = PlayerPrefs.GetInt("setTexture");
         // Hides the next arrow (otherThings[1]) on the last skin and the back arrow
         // (otherThings[0]) on the first skin. Both arrows are shown in between while the video
         // panel is closed.

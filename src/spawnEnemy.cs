@@ -27,7 +27,7 @@ public class spawnEnemy : MonoBehaviour
         int i = Random.Range(0, enemy.Length);
         if (stopEnemy == false)
         {
-            GameObject go = Instantiate(enemy[i], spawnPoints[spawnPointIndex].position, spawnPoints[spawnPointIndex].rotation) as GameObject;
+            GameObject go = Instantiate(enemy[i], spawnPoints[spawnPointIndex].position, spawnPoints[spawnPointIndex].rotation);
             go.transform.parent = gameObject.transform;
             count++;
             // stopEnemy is static, so reaching the limit halts every spawner until one restarts.
