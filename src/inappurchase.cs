@@ -30,20 +30,20 @@ public class inappurchase : MonoBehaviour
     private gameStartPoint start;
     
 
-    private int p;
+    private int currentPlayer;
 
     private int scorecount;
 
     public static int set, count = 0;
 
-    bool temp;
+    bool initialized;
     #endregion
 
     #region function
 
     private void Start()
     {
-        temp = false;
+        initialized = false;
         playbtn.SetActive(true);
         start = FindObjectOfType(typeof(gameStartPoint)) as gameStartPoint;
         // After a finished game this clears the score and quest flags and locks every skin except
@@ -76,19 +76,19 @@ public class inappurchase : MonoBehaviour
     {
         // Runs once. It reads the animal index from "Player", shows skin 0 with its stats and
         // marks skin 0 unlocked, so the first skin can always be played.
-        if (!temp)
+        if (!initialized)
         {
             buyy.SetActive(false);
-            p = PlayerPrefs.GetInt("Player");
+            currentPlayer = PlayerPrefs.GetInt("Player");
             scorecount = PlayerPrefs.GetInt("Score");
             scoretxt.text = scorecount.ToString();
             count = 0;
             textureNo = 0;
-            playerData[p].player[textureNo].SetActive(true);
-            playerData[p].stats[textureNo].SetActive(true);
+            playerData[currentPlayer].player[textureNo].SetActive(true);
+            playerData[currentPlayer].stats[textureNo].SetActive(true);
 
-            PlayerPrefs.SetInt(playerData[p].player[textureNo].name, 1);
-            temp = true;
+            PlayerPrefs.SetInt(playerData[currentPlayer].player[textureNo].name, 1);
+            initialized = true;
         }
         // Score is re-read every frame so purchases and rewards show up at once.
         scorecount = PlayerPrefs.GetInt("Score");
@@ -98,7 +98,7 @@ public class inappurchase : MonoBehaviour
         // Hides the next arrow (otherThings[1]) on the last skin and the back arrow
         // (otherThings[0]) on the first skin. Both arrows are shown in between while the video
         // panel is closed.
-        if (textureNo == playerData[p].player.Length - 1)
+        if (textureNo == playerData[currentPlayer].player.Length - 1)
         {
             otherThings[1].SetActive(false);
         }
@@ -117,26 +117,26 @@ public class inappurchase : MonoBehaviour
     {
         // Stops at the last index. The unlock flag then decides whether the buy button or the play
         // button is shown.
-        if (textureNo < playerData[p].player.Length - 1)
+        if (textureNo < playerData[currentPlayer].player.Length - 1)
         {
 
             textureNo++;
-            playerData[p].player[textureNo].SetActive(true);
-            playerData[p].player[textureNo - 1].SetActive(false);
+            playerData[currentPlayer].player[textureNo].SetActive(true);
+            playerData[currentPlayer].player[textureNo - 1].SetActive(false);
 
-            playerData[p].stats[textureNo].SetActive(true);
-            playerData[p].stats[textureNo - 1].SetActive(false);
+            playerData[currentPlayer].stats[textureNo].SetActive(true);
+            playerData[currentPlayer].stats[textureNo - 1].SetActive(false);
 
 
-            Playerprice.text = playerData[p].prices[textureNo].ToString();
+            Playerprice.text = playerData[currentPlayer].prices[textureNo].ToString();
 
-            if (PlayerPrefs.GetInt(playerData[p].player[textureNo].name) == 0)
+            if (PlayerPrefs.GetInt(playerData[currentPlayer].player[textureNo].name) == 0)
             {
                 buyy.SetActive(true);
                 playbtn.SetActive(false);
             }
 
-            if (PlayerPrefs.GetInt(playerData[p].player[textureNo].name) == 1)
+            if (PlayerPrefs.GetInt(playerData[currentPlayer].player[textureNo].name) == 1)
             {
                 buyy.SetActive(false);
                 playbtn.SetActive(true);
@@ -151,18 +151,18 @@ public class inappurchase : MonoBehaviour
         if (textureNo > 0)
         {
             textureNo--;
-            playerData[p].player[textureNo].SetActive(true);
-            Playerprice.text = playerData[p].prices[textureNo].ToString();
-            playerData[p].player[textureNo + 1].SetActive(false);
-            playerData[p].stats[textureNo].SetActive(true);
-            playerData[p].stats[textureNo + 1].SetActive(false);
+            playerData[currentPlayer].player[textureNo].SetActive(true);
+            Playerprice.text = playerData[currentPlayer].prices[textureNo].ToString();
+            playerData[currentPlayer].player[textureNo + 1].SetActive(false);
+            playerData[currentPlayer].stats[textureNo].SetActive(true);
+            playerData[currentPlayer].stats[textureNo + 1].SetActive(false);
 
-            if (PlayerPrefs.GetInt(playerData[p].player[textureNo].name) == 0)
+            if (PlayerPrefs.GetInt(playerData[currentPlayer].player[textureNo].name) == 0)
             {
                 buyy.SetActive(true);
                 playbtn.SetActive(false);
             }
-            if (PlayerPrefs.GetInt(playerData[p].player[textureNo].name) == 1)
+            if (PlayerPrefs.GetInt(playerData[currentPlayer].player[textureNo].name) == 1)
             {
                 buyy.SetActive(false);
                 playbtn.SetActive(true);
@@ -179,10 +179,10 @@ public class inappurchase : MonoBehaviour
         buyy.SetActive(false);
         BuyPnl.SetActive(false);
 
-        PlayerPrefs.SetInt(playerData[p].player[textureNo].name, 1);
+        PlayerPrefs.SetInt(playerData[currentPlayer].player[textureNo].name, 1);
 
         // The price is only checked in openbuyy, which is the path that calls this.
-        scorecount = scorecount - playerData[p].prices[textureNo];
+        scorecount = scorecount - playerData[currentPlayer].prices[textureNo];
         PlayerPrefs.SetInt("Score", scorecount);        
     }
 
@@ -198,7 +198,7 @@ public class inappurchase : MonoBehaviour
     {
         // When the score cannot cover the price, the shop offers the video panel instead and hides
         // the shop controls.
-        if (scorecount >= playerData[p].prices[textureNo])
+        if (scorecount >= playerData[currentPlayer].prices[textureNo])
         {
             buy();
         }
